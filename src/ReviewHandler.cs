@@ -59,7 +59,7 @@ public class ReviewHandler : MonoBehaviour {
         }
         // This is written every frame, so the funnel keeps the last funnelAlpha in any state other
         // than Review and InGame.
-        funnel.GetComponent<AnimateUV>().funnelOpacity = funnelAlpha;
+        funnel.GetComponent<FunnelControl>().funnelOpacity = funnelAlpha;
     }
 
     public void DoNotContinue() {
