@@ -126,7 +126,7 @@ public class FadeController : MonoBehaviour
 		if (thisType == FadeType.NGUI)
 		{
 			widget.alpha = fadeTarget;
-			widget.gameObject.SetActive(shouldDisable);
+			widget.gameObject.SetActive(!shouldDisable);
 		}
 
 		else if (thisType == FadeType.OBJECT)

@@ -50,7 +50,7 @@ public class MyMoPubUIManager : MonoBehaviour
 
 public void ShouldHideBanner(bool hide){ Debug.Log(hide.ToString());
 results = "loaded";
-MoPub.showBanner(hide); }
+MoPub.showBanner(!hide); }
 
 
 

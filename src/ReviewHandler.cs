@@ -125,6 +125,7 @@ public class ReviewHandler : MonoBehaviour {
         for (int i = 0; i < parentPlanet.childCount; i++) {
             Destroy(parentPlanet.GetChild(i).gameObject);
         }
+        parentPlanet.DetachChildren();
     }
 
     private void loadHighScore() {

@@ -44,7 +44,7 @@ public class TestCurver : MonoBehaviour {
     public void OnRenderObject()
     {
         if (draw) {
-            lineMaterial.SetPass(SortingLayer.GetLayerValueFromName("UI"));
+            lineMaterial.SetPass(0);
             GL.PushMatrix();
             // Set transformation matrix for drawing to
             // match our transform
@@ -66,7 +66,7 @@ public class TestCurver : MonoBehaviour {
     {
         float difficulty = GetDifficulty();
         float totalVal = lineCount * difficulty;
-        var remainingVal = ((totalVal - l) / totalVal) * 1.0f;
+        var remainingVal = totalVal > 0 ? ((totalVal - l) / totalVal) * 1.0f : 0;
 
         return remainingVal;
     }
@@ -137,7 +137,7 @@ public class TestCurver : MonoBehaviour {
     {
         draw = true;
         yield return null;
-        while (cutoff <= 1.0f) {
+        while (cutoff <= 0.95f) {
             cutoff = Mathf.Lerp(cutoff, 1.0f, (1f / 100f));
             yield return null;
         }

@@ -198,6 +198,10 @@ public class GameTests : IDisposable
 		Assert.True(MoPub.bannerShown);
 		Run("tap Ads HideAd");
 		Assert.False(MoPub.bannerShown);
+		Run("tap Ads ShouldHideBanner false");
+		Assert.True(MoPub.bannerShown);
+		Run("tap Ads ShouldHideBanner true");
+		Assert.False(MoPub.bannerShown);
 	}
 
 	[Fact]
@@ -273,6 +277,12 @@ public class GameTests : IDisposable
 		Assert.StartsWith("state Review", Run("tap Review Continue"));
 		Assert.True(Find("HelperText").activeSelf);
 		Run("frames 60");
+		Assert.False(Find("WarningMenu").activeSelf);
+
+		FadeController fade = Find("Review").GetComponent<FadeController>();
+		fade.ForceFade(1);
+		Assert.True(Find("WarningMenu").activeSelf);
+		fade.ForceFade(0, true);
 		Assert.False(Find("WarningMenu").activeSelf);
 	}
 

@@ -91,11 +91,6 @@ namespace UnityEngine
 		public bool mute;
 	}
 
-	public static class SortingLayer
-	{
-		public static int GetLayerValueFromName(string name) => 0;
-	}
-
 	public static class GL
 	{
 		public const int LINES = 1;

@@ -212,6 +212,15 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
+		// The children keep their world positions.
+		public void DetachChildren()
+		{
+			while (children.Count > 0)
+			{
+				children[0].parent = null;
+			}
+		}
+
 		// World position: the parents' positions plus the local one (their rotation and scale left out).
 		public Vector3 position
 		{
