@@ -142,7 +142,7 @@ public class ReviewHandler : MonoBehaviour {
     private void createPlanet(Vector3 pos, Vector3 dir) {
         // Planets are flattened onto the y = 0 plane.
         pos.y = 0;
-        GameObject newPlanet = Instantiate(Singleton<GameManager>.Instance.prefabPlanet) as GameObject;
+        GameObject newPlanet = Instantiate(Singleton<GameManager>.Instance.prefabPlanet);
         newPlanet.transform.position = pos;
         newPlanet.transform.parent = parentPlanet.transform;
         newPlanet.name = "review_planet:" + reviewPlanetCount;

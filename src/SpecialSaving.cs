@@ -72,7 +72,7 @@ public class SpecialSaving : MonoBehaviour {
     private void createPlanet(Vector3 pos, Vector3 dir, int count) {
         // Restored planets are flattened onto y = 0, matching review planets.
         pos.y = 0;
-        GameObject newPlanet = Instantiate(Singleton<GameManager>.Instance.prefabPlanet) as GameObject;
+        GameObject newPlanet = Instantiate(Singleton<GameManager>.Instance.prefabPlanet);
         newPlanet.transform.position = pos;
         newPlanet.transform.parent = parentPlanet.transform;
         newPlanet.name = "planet:" + count;
