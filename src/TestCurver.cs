@@ -66,9 +66,7 @@ public class TestCurver : MonoBehaviour {
     {
         float difficulty = GetDifficulty();
         float totalVal = lineCount * difficulty;
-        var remainingVal = totalVal > 0 ? ((totalVal - l) / totalVal) * 1.0f : 0;
-
-        return remainingVal;
+        return totalVal > 0 ? (totalVal - l) / totalVal : 0;
     }
 
     /// <summary>
